@@ -1,0 +1,80 @@
+using System;
+
+public class Levenshtein
+{
+	/// <summary>
+	/// Returns the edit distance as a percentage of the longer string, from 0 to 100. Example:
+	/// "abc" against "abd" is one edit in three characters, giving 33.
+	/// </summary>
+	public static int Distance (string row, string col)
+	{
+	    int rowLen = row.Length;
+	    int m;
+	    int n = col.Length;
+	
+	    // An empty string against a non-empty one returns the raw length, not a percentage.
+	    if (rowLen == 0)
+	    {
+	        return n;
+	    }
+	    else if (n == 0)
+	    {
+	        return rowLen;
+	    }
+	
+	    int[] prevRow = new int[rowLen + 1];
+	    int[] curRow = new int[rowLen + 1];
+	    m = 1;
+	    for (; m <= rowLen; m++)
+	    {
+	        prevRow[m] = m;
+	    }
+	
+	    for (int j = 1; j <= n; j++)
+	    {
+	        curRow[0] = j;
+	        char colChar = col[j - 1];
+	
+	        m = 1;
+	        for (; m <= rowLen; m++)
+	        {
+	            char rowChar = row[m - 1];
+	            int cost;
+	            if (rowChar == colChar)
+	            {
+	                cost = 0;
+	            }
+	            else
+	            {
+	                cost = 1;
+	            }
+	            int insertion = prevRow[m] + 1;
+	            int deletion = curRow[m - 1] + 1;
+	            int substitution = prevRow[m - 1] + cost;
+	
+	            if (deletion < insertion)
+	            {
+	                insertion = deletion;
+	            }
+	
+	            if (substitution < insertion)
+	            {
+	                insertion = substitution;
+	            }
+	
+	            curRow[m] = insertion;
+	        }
+	
+	        // Swapping the two rows keeps memory at two rows; after the last swap prevRow holds
+	        // the final row.
+	        int[] temp = prevRow;
+	        prevRow = curRow;
+	        curRow = temp;
+	    }
+		
+		int divisor = Math.Max(rowLen, n);
+	    // Integer division rounds down, so 1 edit in 3 gives 33.
+	    return (100 * prevRow[rowLen]) / divisor;
+	}
+	
+}
