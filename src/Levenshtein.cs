@@ -12,14 +12,10 @@ public class Levenshtein
 	    int m;
 	    int n = col.Length;
 	
-	    // An empty string against a non-empty one returns the raw length, not a percentage.
-	    if (rowLen == 0)
+	    // An empty string against a non-empty one is entirely different; two empty strings match.
+	    if (rowLen == 0 || n == 0)
 	    {
-	        return n;
-	    }
-	    else if (n == 0)
-	    {
-	        return rowLen;
+	        return (rowLen == n) ? 0 : 100;
 	    }
 	
 	    int[] prevRow = new int[rowLen + 1];

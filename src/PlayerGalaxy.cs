@@ -18,10 +18,9 @@ public class PlayerGalaxy
 
 	public bool IsLastLevel(PlayerLevel level)
 	{
-		// An empty list gives -1, so no level counts as last; a level not in the list also gives
-		// -1.
+		// No level counts as last in an empty list, nor a level that is not in the list.
 		int last = PlayerLevels.Count - 1;
-		return PlayerLevels.IndexOf(level) == last;
+		return last >= 0 && PlayerLevels.IndexOf(level) == last;
 	}
 
 	// Sums the results of every level that has a best score.

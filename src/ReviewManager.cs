@@ -29,8 +29,8 @@ public class ReviewManager : Singleton<ReviewManager> {
         EtceteraAndroid.askForReview(config.LaunchCount, 0, (int)config.HoursBetweenPrompts, config.Title, config.Message, false);
     }
 
-    void ConfigError(string message)
+    void ConfigError(ErrorResult error)
     {
-        config.Error = message;
+        config.Error = error.Message;
     }
 }

@@ -1,6 +1,5 @@
 using EZData;
 using UnityEngine;
-using Valtatro.Serialization;
 
 namespace Valtatro.Golf.GUI.Menu
 {

@@ -2,7 +2,6 @@ using EZData;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Valtatro.Serialization;
 
 namespace Valtatro.Golf.GUI.Menu
 {
@@ -303,7 +302,7 @@ namespace Valtatro.Golf.GUI.Menu
         {
             Galaxy galaxy = Galaxies.SelectedItem;
             if (galaxy == null) return;
-            Valtatro.Serialization.Suit suit = root.Model.GetSuitToUnlock(galaxy.Id);
+            Suit suit = root.Model.GetSuitToUnlock(galaxy.Id);
             if (suit == null) return;
 
             root.Model.WearSuit(suit.Id);
@@ -665,7 +664,7 @@ namespace Valtatro.Golf.GUI.Menu
         /// </summary>
         private void ShowUnlocked(string galaxyId)
         {
-            Valtatro.Serialization.Suit suit = root.Model.GetSuitToUnlock(galaxyId);
+            Suit suit = root.Model.GetSuitToUnlock(galaxyId);
 
             this.Unlocked.Visible = true;
             this.Unlocked.Details = suit.Details;

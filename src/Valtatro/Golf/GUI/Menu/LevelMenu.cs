@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 namespace Valtatro.Golf.GUI.Menu {
+	using Menu = global::Menu.Menu;
 	/// <summary>
 	/// Level list menu. Back and Play pressed while a transition runs are deferred and retried
 	/// every 0.1 seconds until TransitionComplete is true.

@@ -1,7 +1,8 @@
 using UnityEngine;
-using Valtatro.Golf.Quality;
+using Quality;
 
 namespace Valtatro.Golf.GUI.Menu {
+	using Menu = global::Menu.Menu;
 	/// <summary>
 	/// Main menu. It handles the settings panel, the quality toggle and purchase actions.
 	/// </summary>

@@ -1,0 +1,5 @@
+public enum SuitType
+{
+	Default,
+	Moon
+}

@@ -1,0 +1,9 @@
+namespace Valtatro.Golf.GUI.AltaLor
+{
+	/// <summary>
+	/// A dialog of the AltaLor Root.
+	/// </summary>
+	public interface IDialog
+	{
+	}
+}
