@@ -28,7 +28,7 @@ public class ShootTutorial : MonoBehaviour
 		Vector3 alongVector = Vector3.Cross(lookVector, upVector);
 		// The look direction is flattened onto the plane at right angles to up, so the marker
 		// faces away from the launchpad level with the surface.
-		Vector3 projectedLookVector = Vector3.Cross(alongVector, upVector);
+		Vector3 projectedLookVector = Vector3.Cross(upVector, alongVector);
 		// The marker sits above the player at Altitude from the origin.
 		t.position = (tPlayer.position.normalized * Altitude);
 		t.LookAt(t.position + projectedLookVector, upVector);
