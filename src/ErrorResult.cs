@@ -15,7 +15,7 @@ public class ErrorResult
 			{
 			case 5:		return "Badge already redeemed";
 			case 301:	return "Please enter a valid email address";
-			case 303:	return "Please enter your password";
+			case 303:	return "Please enter a valid password";
 			case 306:	return "No account exists for this email address";
 			case 400:	return "The email address was not accepted";
 			default:	return message;
