@@ -69,6 +69,20 @@ namespace Example
 				account.LoginDialog.Login();
 				Engine.RunUntil(delegate { return !account.LoginDialog.Loading; }, 10);
 				Console.WriteLine("  signed in: {0}, user {1}, error '{2}'", AltaLorSession.Instance.LoggedIn, AltaLorSession.Instance.User == null ? "-" : AltaLorSession.Instance.User.Email, account.LoginDialog.ErrorMessage);
+				if (account.SelectedDialog == account.RedeemDialog)
+				{
+					Valtatro.Golf.GUI.AltaLor.Badge badge = account.RedeemDialog.Badges.GetItem(0);
+					Console.WriteLine("> Redeem {0}", badge.Name);
+					badge.Redeem();
+					Engine.RunUntil(delegate { return !badge.Loading; }, 10);
+					Console.WriteLine("  redeemed: {0}, error '{1}'", badge.Redeemed, badge.ErrorMessage);
+				}
+
+				Console.WriteLine("> Remove ads");
+				root.MainMenu.RemoveAds();
+				Console.WriteLine("  loading: {0}", root.MainMenu.RemoveAdsLoading);
+				Engine.Step();
+				Console.WriteLine("  loading: {0} (the store answered: not purchased)", root.MainMenu.RemoveAdsLoading);
 			}
 		}
 

@@ -346,7 +346,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (owner.destroyed) return false;
+				if (owner.destroyed) return true;
 				if (waitFor is WaitForSeconds) return Time.time >= resumeTime;
 				if (waitFor is WWW) return ((WWW)waitFor).isDone;
 				if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
