@@ -26,6 +26,7 @@ namespace Tests
 			Assert.False(root.MainMenu.Visible);
 			Assert.Equal(2, root.GalaxyMenu.Galaxies.Count);
 			Assert.True(root.GalaxyMenu.Galaxies.GetItem(0).Selected);
+			Assert.True(root.GalaxyMenu.Galaxies.GetItem(0).TitleTransitionOnSelected);
 
 			root.GalaxyMenu.Play();
 			Assert.Same(root.GalaxyMenu, root.SelectedMenu);

@@ -113,16 +113,17 @@ namespace Valtatro.Golf.GUI.Menu
 						LevelMenu.SetLevelsVisible(fromMenu, toMenu, false);
 				}
 
-				toMenu.TransitionComplete = false;
-				toMenu.SetTransitionOff(false, fromMenu, toMenu);
-				toMenu.SetTransitionOn(true, fromMenu, toMenu);
-				toMenu.Visible = true;
+				// The items are rebuilt first, so the transition flags below reach them.
 				if (toMenu == GalaxyMenu)
 					GalaxyMenu.UpdateGalaxies();
 				if (toMenu == LevelMenu)
 					LevelMenu.SetLevelsVisible(fromMenu, toMenu, true);
 				if (toMenu == SuitMenu)
 					SuitMenu.UpdateSuits();
+				toMenu.TransitionComplete = false;
+				toMenu.SetTransitionOff(false, fromMenu, toMenu);
+				toMenu.SetTransitionOn(true, fromMenu, toMenu);
+				toMenu.Visible = true;
 
 				if (fromMenu == null)
 				{
