@@ -36,7 +36,7 @@ namespace Example
 
 				Scenes.Install();
 				Engine.LoadScene(Scenes.MenuScene);
-				WaitForConfig();
+				Scenes.WaitForConfig();
 				Root root = Menu().Root;
 				PrintMainMenu(root);
 
@@ -57,7 +57,7 @@ namespace Example
 				Engine.Run(0.5f);
 				PlayLevel();
 
-				WaitForConfig();
+				Scenes.WaitForConfig();
 				root = Menu().Root;
 				PrintMainMenu(root);
 
@@ -84,17 +84,6 @@ namespace Example
 				Engine.Step();
 				Console.WriteLine("  loading: {0} (the store answered: not purchased)", root.MainMenu.RemoveAdsLoading);
 			}
-		}
-
-		/// <summary>
-		/// Runs frames until the scene's config has been read, as a player would wait for the menu.
-		/// </summary>
-		private static void WaitForConfig()
-		{
-			bool done = false;
-			ConfigManager.Instance.Load(false).Complete += delegate { done = true; };
-			Engine.RunUntil(delegate { return done; }, 10);
-			Engine.Step();
 		}
 
 		private static MenuViewModel Menu()

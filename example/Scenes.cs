@@ -33,6 +33,17 @@ namespace Example
 			Engine.SceneBuilder = Build;
 		}
 
+		/// <summary>
+		/// Runs frames until the scene's config has been read, as a player would wait for the menu.
+		/// </summary>
+		public static void WaitForConfig()
+		{
+			bool done = false;
+			ConfigManager.Instance.Load(false).Complete += delegate { done = true; };
+			Engine.RunUntil(delegate { return done; }, 10);
+			Engine.Step();
+		}
+
 		public static void Build(string name)
 		{
 			if (name == MenuScene)

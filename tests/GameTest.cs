@@ -51,10 +51,7 @@ namespace Tests
 		protected static void LoadMenu()
 		{
 			Engine.LoadScene(Scenes.MenuScene);
-			bool done = false;
-			ConfigManager.Instance.Load(false).Complete += delegate { done = true; };
-			Engine.RunUntil(delegate { return done; }, 10);
-			Engine.Step();
+			Scenes.WaitForConfig();
 		}
 
 		/// <summary>
