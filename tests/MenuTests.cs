@@ -97,6 +97,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ATransitionCutShortByTheNextMenuStillEnds()
+		{
+			Root root = OpenMenu();
+			root.MainMenu.Play();
+			Engine.Run(2.1f);
+			root.GalaxyMenu.Play();
+			Engine.Run(1.1f);
+			root.LevelMenu.Back();
+			Engine.Run(0.55f);
+			root.GalaxyMenu.Back();
+			Engine.Run(2.1f);
+			Assert.False(root.LevelMenu.TransitionOff || root.LevelMenu.GalaxyTransitionOff);
+			Assert.False(root.GalaxyMenu.LevelTransitionOn);
+
+			root.MainMenu.Play();
+			Engine.Run(2.1f);
+			Assert.False(root.GalaxyMenu.LevelTransitionOn);
+		}
+
+		[Fact]
 		public void SelectionMarksOneGalaxyAndTheFirstGalaxyIsAlwaysReady()
 		{
 			Root root = OpenMenu();

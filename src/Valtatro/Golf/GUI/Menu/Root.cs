@@ -100,6 +100,8 @@ namespace Valtatro.Golf.GUI.Menu
 
 				ViewModel.CancelInvoke("TransitionEnded");
 				ViewModel.CancelInvoke("TransitionCompleted");
+				if (TransitionActive)
+					EndTransition();
 				PreviousMenu = fromMenu;
 				selectedMenu = toMenu;
 
