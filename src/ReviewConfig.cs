@@ -31,7 +31,7 @@ public class ReviewConfig : JsonSerializable
             LaunchCount = (int)data["LaunchCount"];
 
         if (data["HoursBetweenPrompts"] != null)
-            HoursBetweenPrompts = (int)data["HoursBetweenPrompts"];
+            HoursBetweenPrompts = data["HoursBetweenPrompts"].IsDouble ? (float)(double)data["HoursBetweenPrompts"] : (int)data["HoursBetweenPrompts"];
 
         if (data["Title"] != null)
             Title = (string)data["Title"];

@@ -42,6 +42,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FractionalHoursAreCutAtThePromptAndTheLaterSectionsStillLoad()
+		{
+			WriteConfig("{\"review\":{\"LaunchCount\":3,\"HoursBetweenPrompts\":1.5,\"Title\":\"t\",\"Message\":\"m\",\"ITunesAppId\":\"\"},\"altalor\":{\"Url\":\"http://127.0.0.1:9/api\"}}");
+			LoadMenu();
+			Assert.Equal(new string[] { "askForReview(3, 0, 1, t, m)" }, EtceteraAndroid.Calls.ToArray());
+			object model = Object.FindObjectOfType(typeof(Valtatro.Golf.GUI.AltaLor.AltaLorViewModel));
+			object config = model.GetType().GetField("config", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(model);
+			Assert.Equal("http://127.0.0.1:9/api", ((AltaLorConfig)config).Url);
+		}
+
+		[Fact]
 		public void TheConfigIsKeptUntilAReload()
 		{
 			string path = WriteConfig("{\"review\":{\"LaunchCount\":3,\"HoursBetweenPrompts\":2,\"Title\":\"t\",\"Message\":\"m\",\"ITunesAppId\":\"\"}}");
