@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The player's ball: pressing starts aiming, releasing stops it.
+/// The player's ball: while the run is going, pressing starts aiming and releasing stops it.
 /// </summary>
 public class PlayerController : Singleton<PlayerController>
 {
@@ -11,6 +11,8 @@ public class PlayerController : Singleton<PlayerController>
 
 	void Update()
 	{
+		if (!GameManager.Instance.Game.Running)
+			return;
 		if (Input.GetMouseButtonDown(0) && StartedAiming != null)
 			StartedAiming(this, EventArgs.Empty);
 		if (Input.GetMouseButtonUp(0) && StoppedAiming != null)

@@ -284,6 +284,7 @@ namespace Tests
 			Assert.Equal(new Vector3(0, 0, 1), tutorial.transform.forward);
 			Assert.Equal(new Vector3(0, 1, 0), tutorial.transform.up);
 
+			GameManager.Instance.StartGame();
 			Input.SetMouseButton(0, true);
 			Engine.Step();
 			Assert.False(tutorial.gameObject.activeInHierarchy);
@@ -294,8 +295,12 @@ namespace Tests
 			Assert.True(tutorial.animation.isPlaying);
 			Assert.True(tutorial.animation.time < 0.1f);
 
-			GameManager.Instance.StartGame();
 			GameManager.Instance.CompleteGame();
+			Assert.False(tutorial.gameObject.activeInHierarchy);
+			Input.SetMouseButton(0, true);
+			Engine.Step();
+			Input.SetMouseButton(0, false);
+			Engine.Step();
 			Assert.False(tutorial.gameObject.activeInHierarchy);
 		}
 	}
