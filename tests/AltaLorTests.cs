@@ -186,6 +186,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASuitUnlockedInTheMenuCountsItsBadgeOneFrameLater()
+		{
+			Engine.LoadScene(Scenes.MenuScene);
+			LevelManager.Instance.GetPlayerLevel("mw-1").Crystals = 4;
+			LevelManager.Instance.Save();
+			Root root = Open();
+			Assert.Equal(1, root.AlertCount);
+
+			Valtatro.Golf.GUI.Menu.Root menu = Find<Valtatro.Golf.GUI.Menu.MenuViewModel>().Root;
+			menu.MainMenu.Play();
+			Engine.Run(2.1f);
+			menu.GalaxyMenu.Galaxies.GetItem(1).Select();
+			menu.GalaxyMenu.Galaxies.GetItem(1).Unlock();
+			Engine.Step();
+			Assert.Equal(2, root.AlertCount);
+			Assert.True(root.Redeemable);
+		}
+
+		[Fact]
 		public void TheAccountButtonOpensTheAccountDialogOnceSignedIn()
 		{
 			Root root = Open();

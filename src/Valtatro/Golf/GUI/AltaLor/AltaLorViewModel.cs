@@ -32,6 +32,11 @@ namespace Valtatro.Golf.GUI.AltaLor
 			ConfigManager.Instance.Load(false).Success += OnConfig;
 		}
 
+		void Update()
+		{
+			UpdateAlerts();
+		}
+
 		/// <summary>
 		/// Remembered credentials sign the player in again.
 		/// </summary>
