@@ -82,7 +82,8 @@ namespace Example
 				root.MainMenu.RemoveAds();
 				Console.WriteLine("  loading: {0}", root.MainMenu.RemoveAdsLoading);
 				Engine.Step();
-				Console.WriteLine("  loading: {0} (the store answered: not purchased)", root.MainMenu.RemoveAdsLoading);
+				Engine.Step();
+				Console.WriteLine("  loading: {0} (the store answered: not purchased), Remove ads offered: {1}", root.MainMenu.RemoveAdsLoading, root.MainMenu.RemoveAdsVisible);
 			}
 		}
 

@@ -1,7 +1,8 @@
 using P31;
 
 /// <summary>
-/// Answers a store request with the product id on success.
+/// Answers a store request with the product id on success. A paid answer is saved in the settings;
+/// once the ads are removed, RemoveAds asks the store nothing and returns null.
 /// </summary>
 public class IapResponder : Responder<string>
 {
@@ -9,6 +10,8 @@ public class IapResponder : Responder<string>
 
 	public static IapResponder RemoveAds()
 	{
+		if (SettingsManager.Instance.Settings.AdsRemoved)
+			return null;
 		IapResponder responder = new IapResponder();
 		Billing.Purchase(RemoveAdsProductId, responder.Answer);
 		return responder;
@@ -25,6 +28,8 @@ public class IapResponder : Responder<string>
 	{
 		if (paid)
 		{
+			SettingsManager.Instance.Settings.AdsRemoved = true;
+			SettingsManager.Instance.Save();
 			RespondSuccess(RemoveAdsProductId);
 		}
 		else

@@ -2,11 +2,12 @@ using System.Text;
 using LitJson;
 
 /// <summary>
-/// The player's settings; Quality holds a Quality.Level.
+/// The player's settings; Quality holds a Quality.Level. AdsRemoved records a paid Remove ads.
 /// </summary>
 public class Settings : JsonSerializable
 {
 	public int Quality = (int)global::Quality.Level.Auto;
+	public bool AdsRemoved;
 
 	public string ToJson()
 	{
@@ -15,6 +16,8 @@ public class Settings : JsonSerializable
 		writer.WriteObjectStart();
 		writer.WritePropertyName("Quality");
 		writer.Write(Quality);
+		writer.WritePropertyName("AdsRemoved");
+		writer.Write(AdsRemoved);
 		writer.WriteObjectEnd();
 		return sb.ToString();
 	}
@@ -24,5 +27,7 @@ public class Settings : JsonSerializable
 		JsonData data = JsonMapper.ToObject(json);
 		if (data["Quality"] != null)
 			Quality = (int)data["Quality"];
+		if (data.ContainsKey("AdsRemoved"))
+			AdsRemoved = (bool)data["AdsRemoved"];
 	}
 }

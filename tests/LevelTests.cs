@@ -87,13 +87,29 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RemoveAdsInTheHudShowsLoadingUntilTheStoreAnswers()
+		public void RemoveAdsInTheHudShowsLoadingUntilTheStoreAnswersAndAPaidAnswerHidesTheButtonForGood()
 		{
 			Hud hud = OpenHud("mw-1");
 			hud.RemoveAds();
 			Assert.True(hud.RemoveAdsLoading);
 			Engine.Step();
 			Assert.False(hud.RemoveAdsLoading);
+			Engine.Step();
+			Assert.True(hud.RemoveAdsVisible);
+
+			P31.Billing.SetPaid(true);
+			hud.RemoveAds();
+			Engine.Step();
+			Engine.Step();
+			Assert.False(hud.RemoveAdsVisible);
+
+			Engine.Reset();
+			LoadMenu();
+			Valtatro.Golf.GUI.Menu.MainMenu menu = Find<Valtatro.Golf.GUI.Menu.MenuViewModel>().Root.MainMenu;
+			Assert.False(menu.RemoveAdsVisible);
+			menu.RemoveAds();
+			Assert.False(menu.RemoveAdsLoading);
+			Assert.False(OpenHud("mw-1").RemoveAdsVisible);
 		}
 
 		[Fact]

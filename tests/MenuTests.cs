@@ -211,7 +211,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PurchasesShowLoadingUntilTheUnpaidStoreAnswers()
+		public void PurchasesShowLoadingUntilTheStoreAnswersAndOnlyAPaidAnswerHidesRemoveAds()
 		{
 			Root root = OpenMenu();
 			root.MainMenu.RemoveAds();
@@ -222,11 +222,15 @@ namespace Tests
 			Assert.False(root.MainMenu.RemoveAdsLoading);
 			Assert.False(root.MainMenu.RestorePurchasesLoading);
 			Assert.DoesNotContain(EtceteraAndroid.Calls, call => call.StartsWith("showAlert"));
+			Engine.Step();
+			Assert.True(root.MainMenu.RemoveAdsVisible);
 
 			P31.Billing.SetPaid(true);
 			root.MainMenu.RestorePurchases();
 			Engine.Step();
 			Assert.Contains("showAlert(Purchases Restored, Your purchases have been restored., OK)", EtceteraAndroid.Calls);
+			Engine.Step();
+			Assert.False(root.MainMenu.RemoveAdsVisible);
 		}
 	}
 }

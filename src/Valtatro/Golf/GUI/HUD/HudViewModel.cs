@@ -5,7 +5,7 @@ namespace Valtatro.Golf.GUI.HUD
 {
 	/// <summary>
 	/// The level's HUD model: builds the HUD Root at Start with a slot per crystal of the level and
-	/// keeps score, T-minus and crystals current each frame.
+	/// keeps score, T-minus, crystals and the Remove ads button current each frame.
 	/// </summary>
 	public class HudViewModel : MonoBehaviour, IHudModel
 	{
@@ -22,7 +22,6 @@ namespace Valtatro.Golf.GUI.HUD
 			Root.LevelName = level.Name;
 			Root.LevelNameVisible = true;
 			Root.SuitButtonVisible = true;
-			Root.RemoveAdsVisible = true;
 			Root.Visible = true;
 			Refresh();
 			Root.UpdateScore();
@@ -48,6 +47,7 @@ namespace Valtatro.Golf.GUI.HUD
 			Root.Crystals = LevelManager.Instance.CurrentLevel.Crystals;
 			Root.ActiveCrystals = game.Crystals;
 			Root.UpdateCrystalStates();
+			Root.RemoveAdsVisible = !SettingsManager.Instance.Settings.AdsRemoved;
 		}
 
 		public void Pause()

@@ -24,6 +24,11 @@ namespace Valtatro.Golf.GUI.Menu
             }
         }
 
+        void Update()
+        {
+            Root.MainMenu.RemoveAdsVisible = !SettingsManager.Instance.Settings.AdsRemoved;
+        }
+
         public MenuViewModel ViewModel
         {
             get { return this; }
