@@ -28,7 +28,6 @@ namespace Valtatro.Golf.GUI.AltaLor
 			SaveManager.Instance.Load(SaveKey, saveData);
 			Root = new Root(this);
 			Root.Visible = true;
-			UpdateAlerts();
 			ConfigManager.Instance.Load(false).Success += OnConfig;
 		}
 
