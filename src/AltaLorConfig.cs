@@ -16,7 +16,7 @@ public class AltaLorConfig : JsonSerializable
 	public void FromJson(string json)
 	{
 		JsonData thing = JsonMapper.ToObject(json);
-		if (thing["Url"] != null)
+		if (thing.ContainsKey("Url") && thing["Url"] != null)
 		{
 			Url = (string)thing["Url"];
 		}

@@ -21,7 +21,7 @@ public class AltaLorSaveData : JsonSerializable
 	{
 		JsonData data = JsonMapper.ToObject(json);
 		
-		if (data["Credentials"] != null)
+		if (data.ContainsKey("Credentials") && data["Credentials"] != null)
 		{
 			Credentials = new LoginJson();
 			Credentials.FromJson((string)data["Credentials"]);

@@ -269,7 +269,7 @@ public class LevelManager : Singleton<LevelManager>, JsonSerializable
 
 		CurrentGalaxyId = (string)data["CurrentGalaxyId"];
 		CurrentLevelId = (string)data["CurrentLevelId"];
-		if (data["SuitId"] != null)
+		if (data.ContainsKey("SuitId") && data["SuitId"] != null)
 			SuitId = (string)data["SuitId"];
 	}
 

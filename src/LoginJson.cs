@@ -26,13 +26,13 @@ public class LoginJson : JsonSerializable
 	{
 		JsonData data = JsonMapper.ToObject(json);
 
-		if (data["email"] != null)
+		if (data.ContainsKey("email") && data["email"] != null)
 			Email = (string)data["email"];
 
-		if (data["password"] != null)
+		if (data.ContainsKey("password") && data["password"] != null)
 			Password = (string)data["password"];
 
-		if (data["rememberMe"] != null)
+		if (data.ContainsKey("rememberMe") && data["rememberMe"] != null)
 			RememberMe = (bool)data["rememberMe"];
 	}
 }

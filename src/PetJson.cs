@@ -21,10 +21,10 @@ public class PetJson : JsonSerializable
         JsonData data = JsonMapper.ToObject(json);
 
         // The cast expects a JSON boolean for "status". A missing key leaves the field unchanged.
-        if (data["status"] != null)
+        if (data.ContainsKey("status") && data["status"] != null)
             Status = (bool)data["status"];
 
-        if (data["snapUrl"] != null)
+        if (data.ContainsKey("snapUrl") && data["snapUrl"] != null)
             SnapUrl = (string)data["snapUrl"];
     }
 }

@@ -77,10 +77,10 @@ public class PlayerGalaxy
 
         GalaxyId = (string) data["GalaxyId"];
         // Older saves without the key keep the field's current value instead of failing the cast.
-        if(data["Unlocked"] != null)
+        if(data.ContainsKey("Unlocked") && data["Unlocked"] != null)
             Unlocked = (bool) data["Unlocked"];
 
-        JsonData levelsData = data["Levels"];
+        JsonData levelsData = data.ContainsKey("Levels") ? data["Levels"] : null;
         // A missing or non-array "Levels" leaves the galaxy with an empty list.
         if(levelsData != null && levelsData.IsArray)
             for(int i=0; i<levelsData.Count; i++)

@@ -57,7 +57,7 @@ public class PlayerLevel
 
         LevelId = (string)data["LevelId"];
  
-        JsonData scoreData = data["Scores"];
+        JsonData scoreData = data.ContainsKey("Scores") ? data["Scores"] : null;
         if (scoreData != null && scoreData.IsArray)
         {
             for (int i = 0; i < scoreData.Count; i++)
@@ -69,7 +69,7 @@ public class PlayerLevel
             }
         }
 
-        JsonData crystalData = data["Crystals"];
+        JsonData crystalData = data.ContainsKey("Crystals") ? data["Crystals"] : null;
         // Missing key keeps the current Crystals value, which is zero on a new instance.
         if(crystalData != null)
             Crystals = (int)data["Crystals"];

@@ -29,7 +29,7 @@ public class PlayerSuit
     {
         SuitId = (string) data["SuitId"];
         // Without the key, Unlocked stays at its default of false.
-        if(data["Unlocked"] != null)
+        if(data.ContainsKey("Unlocked") && data["Unlocked"] != null)
             Unlocked = (bool) data["Unlocked"];
     }
 

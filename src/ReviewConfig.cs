@@ -27,19 +27,19 @@ public class ReviewConfig : JsonSerializable
         // classes read. A key that is absent keeps the field's current value.
         JsonData data = JsonMapper.ToObject(json);
 
-        if (data["LaunchCount"] != null)
+        if (data.ContainsKey("LaunchCount") && data["LaunchCount"] != null)
             LaunchCount = (int)data["LaunchCount"];
 
-        if (data["HoursBetweenPrompts"] != null)
+        if (data.ContainsKey("HoursBetweenPrompts") && data["HoursBetweenPrompts"] != null)
             HoursBetweenPrompts = data["HoursBetweenPrompts"].IsDouble ? (float)(double)data["HoursBetweenPrompts"] : (int)data["HoursBetweenPrompts"];
 
-        if (data["Title"] != null)
+        if (data.ContainsKey("Title") && data["Title"] != null)
             Title = (string)data["Title"];
 
-        if (data["Message"] != null)
+        if (data.ContainsKey("Message") && data["Message"] != null)
             Message = (string)data["Message"];
 
-        if (data["ITunesAppId"] != null)
+        if (data.ContainsKey("ITunesAppId") && data["ITunesAppId"] != null)
             ITunesAppId = (string)data["ITunesAppId"];
     }
 }

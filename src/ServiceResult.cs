@@ -16,7 +16,7 @@ public class ServiceResult : JsonSerializable
     public virtual void FromJson(string json)
     {
         JsonData jsonObject = JsonMapper.ToObject(json);
-        if (jsonObject["success"] != null)
+        if (jsonObject.ContainsKey("success") && jsonObject["success"] != null)
         {
             Success = (bool)jsonObject["success"];
         }

@@ -25,7 +25,7 @@ public class Settings : JsonSerializable
 	public void FromJson(string json)
 	{
 		JsonData data = JsonMapper.ToObject(json);
-		if (data["Quality"] != null)
+		if (data.ContainsKey("Quality") && data["Quality"] != null)
 			Quality = (int)data["Quality"];
 		if (data.ContainsKey("AdsRemoved"))
 			AdsRemoved = (bool)data["AdsRemoved"];

@@ -37,53 +37,53 @@ public class UserJson : JsonSerializable
         // this again merges onto earlier data.
         JsonData data = JsonMapper.ToObject(json);
 
-        if (data["id"] != null)
+        if (data.ContainsKey("id") && data["id"] != null)
             Id = (string)data["id"];
 
-        if (data["firstName"] != null)
+        if (data.ContainsKey("firstName") && data["firstName"] != null)
             FirstName = (string)data["firstName"];
 
-        if (data["lastName"] != null)
+        if (data.ContainsKey("lastName") && data["lastName"] != null)
             LastName = (string)data["lastName"];
 
-        if (data["email"] != null)
+        if (data.ContainsKey("email") && data["email"] != null)
             Email = (string)data["email"];
 
-        if (data["password"] != null)
+        if (data.ContainsKey("password") && data["password"] != null)
             Password = (string)data["password"];
 
         // The date of birth comes as three separate integers, and their ranges are not checked
         // here.
-        if (data["dobDate"] != null)
+        if (data.ContainsKey("dobDate") && data["dobDate"] != null)
             DobDate = (int)data["dobDate"];
 
-        if (data["dobMonth"] != null)
+        if (data.ContainsKey("dobMonth") && data["dobMonth"] != null)
             DobMonth = (int)data["dobMonth"];
 
-        if (data["dobYear"] != null)
+        if (data.ContainsKey("dobYear") && data["dobYear"] != null)
             DobYear = (int)data["dobYear"];
 
-        if (data["goldBalance"] != null)
+        if (data.ContainsKey("goldBalance") && data["goldBalance"] != null)
             GoldBalance = (int)data["goldBalance"];
 
-        if (data["tokensBalance"] != null)
+        if (data.ContainsKey("tokensBalance") && data["tokensBalance"] != null)
             TokensBalance = (int)data["tokensBalance"];
 
-        if (data["sex"] != null)
+        if (data.ContainsKey("sex") && data["sex"] != null)
             Sex = (string)data["sex"];
 
-        if (data["citizenLevel"] != null)
+        if (data.ContainsKey("citizenLevel") && data["citizenLevel"] != null)
             CitizenLevel = (int)data["citizenLevel"];
 
         // The nested object is turned back into a string and parsed again by AvatarJson. A new
         // instance replaces any earlier avatar.
-        if (data["defaultAvatar"] != null)
+        if (data.ContainsKey("defaultAvatar") && data["defaultAvatar"] != null)
         {
             DefaultAvatar = new AvatarJson();
             DefaultAvatar.FromJson(data["defaultAvatar"].ToJson());
         }
 
-        if(data["permissions"] != null)
+        if(data.ContainsKey("permissions") && data["permissions"] != null)
         {
             // The list is replaced, not appended to. The cast requires each entry to be a JSON
             // string.

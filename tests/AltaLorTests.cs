@@ -104,7 +104,7 @@ namespace Tests
 			Assert.Equal("please enter a valid password", login.ErrorMessage);
 			Assert.Equal("303", AnalyticsService.Parameters[0]["errorCode"]);
 
-			LogIn(root, "nobody@example.com", "orbit42");
+			LogIn(root, "nobody+golf@example.info", "orbit42");
 			Assert.True(login.InvalidEmail && !login.InvalidPassword);
 			Assert.Equal("no account exists for this email address", login.ErrorMessage);
 			Assert.False(AltaLorSession.Instance.LoggedIn);
@@ -130,10 +130,11 @@ namespace Tests
 			Assert.Equal("please enter a valid email address", forgot.ErrorMessage);
 			Assert.Empty(server.Requests);
 
-			forgot.Email = "nobody@example.com";
+			forgot.Email = "nobody+golf@example.info";
 			forgot.Submit();
 			Wait(delegate { return !forgot.Loading; });
 			Assert.True(forgot.Error && forgot.InvalidEmail && !forgot.Success);
+			Assert.Equal("no account exists for this email address", forgot.ErrorMessage);
 
 			forgot.Email = "pilot@example.com";
 			forgot.Done();
@@ -247,6 +248,8 @@ namespace Tests
 			read.FromJson(saved.ToJson());
 			Assert.Equal("or\"bit", read.Credentials.Password);
 			Assert.True(read.Credentials.RememberMe);
+			read.FromJson(new AltaLorSaveData().ToJson());
+			Assert.True(read.Credentials.RememberMe);
 
 			UserJson user = new UserJson();
 			user.FromJson("{\"id\":\"u1\",\"firstName\":\"Ada\",\"lastName\":null,\"email\":\"ada@example.com\",\"password\":null,\"dobDate\":2,\"dobMonth\":3,\"dobYear\":1990,\"goldBalance\":7,\"tokensBalance\":1,\"sex\":\"f\",\"citizenLevel\":4,\"defaultAvatar\":{\"id\":\"a\"},\"permissions\":[\"chat\",\"trade\"]}");
@@ -255,11 +258,21 @@ namespace Tests
 			Assert.Equal(1990, user.DobYear);
 			Assert.NotNull(user.DefaultAvatar);
 			Assert.Equal(new string[] { "chat", "trade" }, user.Permissions.ToArray());
+			user.FromJson("{\"goldBalance\":9}");
+			Assert.Equal("Ada", user.FirstName);
+			Assert.Equal(9, user.GoldBalance);
+
+			PetJson pet = new PetJson();
+			pet.FromJson("{\"status\":true}");
+			Assert.True(pet.Status);
+			Assert.Null(pet.SnapUrl);
 
 			ServiceResult result = new ServiceResult();
 			result.FromJson("{\"success\":true}");
 			Assert.True(result.Success);
 			result.FromJson("{\"success\":null}");
+			Assert.True(result.Success);
+			result.FromJson("{}");
 			Assert.True(result.Success);
 		}
 	}

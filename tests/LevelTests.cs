@@ -171,7 +171,7 @@ namespace Tests
 			Complete screen = CompleteScreen();
 
 			screen.Skip();
-			Assert.True(screen.SkipToEnd && screen.ShowButtons);
+			Assert.True(screen.SkipToEnd && screen.ShowButtons && screen.CrystalDisplayComplete);
 			Assert.Equal(3, screen.TotalCrystals);
 			Assert.Equal(900, screen.Score);
 			Assert.Equal(2, screen.CrystalList.GetItem(2).State);

@@ -199,6 +199,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AGalaxyThatGrantsNoSuitUnlocksAndLeavesTheGalaxiesShowing()
+		{
+			Engine.LoadScene("Menu");
+			LevelManager.Instance.GetPlayerLevel("mw-1").Crystals = 4;
+			LevelManager.Instance.Save();
+			Root root = OpenMenu();
+			LevelManager.Instance.GetGalaxy("andromeda").Suit = null;
+
+			root.MainMenu.Play();
+			Engine.Run(1.1f);
+			Galaxy andromeda = root.GalaxyMenu.Galaxies.GetItem(1);
+			andromeda.Select();
+			andromeda.Unlock();
+			Assert.True(LevelManager.Instance.GetPlayerGalaxy("andromeda").Unlocked);
+			Assert.False(root.GalaxyMenu.Unlocked.Visible);
+			Assert.True(root.GalaxiesVisible);
+		}
+
+		[Fact]
 		public void ALockedSuitIsNotWorn()
 		{
 			Root root = OpenMenu();

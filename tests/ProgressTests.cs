@@ -30,6 +30,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnOlderSaveWithoutSomeKeysStillLoads()
+		{
+			PlayerPrefs.SetString(LevelManager.SaveKey, "{\"Galaxies\":[{\"GalaxyId\":\"milky-way\",\"Unlocked\":true,\"Levels\":[{\"LevelId\":\"mw-1\"},{\"LevelId\":\"mw-2\",\"Crystals\":2}]},{\"GalaxyId\":\"andromeda\"}],\"Suits\":[{\"SuitId\":\"suit-moon\"}],\"CurrentGalaxyId\":\"milky-way\",\"CurrentLevelId\":\"mw-2\",\"SuitId\":\"suit-explorer\"}");
+			Engine.LoadScene("Menu");
+			LevelManager levels = LevelManager.Instance;
+			Assert.Equal("mw-2", levels.CurrentLevelId);
+			Assert.Equal(2, levels.GetPlayerLevel("mw-2").Crystals);
+			Assert.Empty(levels.GetPlayerLevel("mw-1").Scores);
+			Assert.False(levels.GetPlayerGalaxy("andromeda").Unlocked);
+			Assert.Empty(levels.GetPlayerGalaxy("andromeda").PlayerLevels);
+			Assert.False(levels.GetPlayerSuit("suit-moon").Unlocked);
+		}
+
+		[Fact]
 		public void ANewPlayerHasTheFirstGalaxyAndTheUnlockedSuits()
 		{
 			Engine.LoadScene("Menu");

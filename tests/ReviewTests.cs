@@ -16,6 +16,12 @@ namespace Tests
 			return path;
 		}
 
+		private static AltaLorConfig AltaLorConfig()
+		{
+			object model = Object.FindObjectOfType(typeof(Valtatro.Golf.GUI.AltaLor.AltaLorViewModel));
+			return (AltaLorConfig)model.GetType().GetField("config", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(model);
+		}
+
 		[Fact]
 		public void TheConfigsReviewSectionAsksForAReview()
 		{
@@ -47,9 +53,17 @@ namespace Tests
 			WriteConfig("{\"review\":{\"LaunchCount\":3,\"HoursBetweenPrompts\":1.5,\"Title\":\"t\",\"Message\":\"m\",\"ITunesAppId\":\"\"},\"altalor\":{\"Url\":\"http://127.0.0.1:9/api\"}}");
 			LoadMenu();
 			Assert.Equal(new string[] { "askForReview(3, 0, 1, t, m)" }, EtceteraAndroid.Calls.ToArray());
-			object model = Object.FindObjectOfType(typeof(Valtatro.Golf.GUI.AltaLor.AltaLorViewModel));
-			object config = model.GetType().GetField("config", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(model);
-			Assert.Equal("http://127.0.0.1:9/api", ((AltaLorConfig)config).Url);
+			Assert.Equal("http://127.0.0.1:9/api", AltaLorConfig().Url);
+		}
+
+		[Fact]
+		public void KeysLeftOutOfTheConfigKeepTheirDefaults()
+		{
+			WriteConfig("{\"review\":{\"LaunchCount\":3,\"Title\":\"t\"},\"altalor\":{}}");
+			LoadMenu();
+			Assert.Equal(new string[] { "askForReview(3, 0, 0, t, )" }, EtceteraAndroid.Calls.ToArray());
+			Assert.True(AltaLorConfig().Loaded);
+			Assert.Equal(new AltaLorConfig().Url, AltaLorConfig().Url);
 		}
 
 		[Fact]

@@ -256,7 +256,7 @@ namespace Valtatro.Golf.GUI.AltaLor
 			{
 				return false;
 			}
-			Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+			Regex regex = new Regex(@"^([\w\.\-\+]+)@([\w\-]+)((\.(\w){2,})+)$");
 			Match match = regex.Match(email);
 			if (!match.Success)
 			{

@@ -403,6 +403,8 @@ namespace Valtatro.Golf.GUI.LevelComplete
 			// already counted is added twice.
 			AddNewCrystals();
 
+			CrystalDisplayComplete = true;
+
 			AddTMinusScore();
 			
 			ScoreTweened = Score;
@@ -470,8 +472,8 @@ namespace Valtatro.Golf.GUI.LevelComplete
 		}
 
 		/// <summary>
-		/// Crystal display completes only when the total tween stops after every crystal has been
-		/// revealed.
+		/// Without Skip, crystal display completes when the total tween stops after every crystal
+		/// has been revealed.
 		/// </summary>
 		private void OnTotalCrystalsTweening()
 		{

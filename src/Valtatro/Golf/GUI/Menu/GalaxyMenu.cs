@@ -659,12 +659,13 @@ namespace Valtatro.Golf.GUI.Menu
         }
 
         /// <summary>
-        /// Expects the galaxy to grant a suit, because suit is dereferenced directly. It opens the
-        /// reward panel and hides the galaxy list.
+        /// Opens the reward panel and hides the galaxy list. A galaxy that grants no suit opens no
+        /// panel and leaves the list showing.
         /// </summary>
         private void ShowUnlocked(string galaxyId)
         {
             Suit suit = root.Model.GetSuitToUnlock(galaxyId);
+            if (suit == null) return;
 
             this.Unlocked.Visible = true;
             this.Unlocked.Details = suit.Details;
