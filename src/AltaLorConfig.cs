@@ -15,10 +15,10 @@ public class AltaLorConfig : JsonSerializable
 	
 	public void FromJson(string json)
 	{
-		JsonData thing = JsonMapper.ToObject(json);
-		if (thing.ContainsKey("Url") && thing["Url"] != null)
+		JsonData data = JsonMapper.ToObject(json);
+		if (data.ContainsKey("Url") && data["Url"] != null)
 		{
-			Url = (string)thing["Url"];
+			Url = (string)data["Url"];
 		}
 		Loaded = true;
 	}

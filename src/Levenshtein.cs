@@ -9,30 +9,27 @@ public class Levenshtein
 	public static int Distance (string row, string col)
 	{
 	    int rowLen = row.Length;
-	    int m;
-	    int n = col.Length;
+	    int colLen = col.Length;
 	
 	    // An empty string against a non-empty one is entirely different; two empty strings match.
-	    if (rowLen == 0 || n == 0)
+	    if (rowLen == 0 || colLen == 0)
 	    {
-	        return (rowLen == n) ? 0 : 100;
+	        return (rowLen == colLen) ? 0 : 100;
 	    }
 	
 	    int[] prevRow = new int[rowLen + 1];
 	    int[] curRow = new int[rowLen + 1];
-	    m = 1;
-	    for (; m <= rowLen; m++)
+	    for (int m = 1; m <= rowLen; m++)
 	    {
 	        prevRow[m] = m;
 	    }
 	
-	    for (int j = 1; j <= n; j++)
+	    for (int j = 1; j <= colLen; j++)
 	    {
 	        curRow[0] = j;
 	        char colChar = col[j - 1];
 	
-	        m = 1;
-	        for (; m <= rowLen; m++)
+	        for (int m = 1; m <= rowLen; m++)
 	        {
 	            char rowChar = row[m - 1];
 	            int cost;
@@ -68,7 +65,7 @@ public class Levenshtein
 	        curRow = temp;
 	    }
 		
-		int divisor = Math.Max(rowLen, n);
+		int divisor = Math.Max(rowLen, colLen);
 	    // Integer division rounds down, so 1 edit in 3 gives 33.
 	    return (100 * prevRow[rowLen]) / divisor;
 	}

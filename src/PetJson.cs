@@ -13,7 +13,7 @@ public class PetJson : JsonSerializable
     public string ToJson()
     {
         // Serializing is not supported. Any call throws.
-        throw new InvalidOperationException("AvatarJson.ToJson() not implemented yet");
+        throw new InvalidOperationException("PetJson.ToJson() not implemented yet");
     }
 
     public void FromJson(string json)

@@ -18,7 +18,7 @@ public class TimePickup : Pickup
 		
 		Camera camera = OrbitalCameraController.Instance.camera;
 		// Screen position of the pickup tells the time effect where to start.
-		Vector3 screenSpaceForward = camera.WorldToScreenPoint(transform.position);
-		TimeSpellController.Instance.Activate(screenSpaceForward);
+		Vector3 screenPos = camera.WorldToScreenPoint(transform.position);
+		TimeSpellController.Instance.Activate(screenPos);
     }
 }

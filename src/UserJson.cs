@@ -28,7 +28,7 @@ public class UserJson : JsonSerializable
     public string ToJson()
     {
         // This throws on every call, so users cannot be serialized.
-        throw new InvalidOperationException("AvatarJson.ToJson() not implemented yet");
+        throw new InvalidOperationException("UserJson.ToJson() not implemented yet");
     }
 
     public void FromJson(string json)

@@ -227,8 +227,8 @@ namespace AndroidDeviceDetection
 			{
 				// The vendor text is used as a regex pattern; any pattern error falls through to
 				// returning the model unchanged.
-				Regex sensor = new Regex(vendor);
-				MatchCollection matches = sensor.Matches(model);
+				Regex vendorPattern = new Regex(vendor);
+				MatchCollection matches = vendorPattern.Matches(model);
 				if (matches.Count == 2) {
 					Match match = matches[0];
 					model = model.Substring(match.Index + match.Length).Trim();

@@ -41,7 +41,7 @@ namespace Valtatro.Golf.GUI.AltaLor
 			}
             set
             {
-				Dialog fromDialog = value;
+				Dialog fromDialog = _selectedDialog;
 				_selectedDialog = value;
 				UpdateDialogVisibility(fromDialog, _selectedDialog);
 			}
