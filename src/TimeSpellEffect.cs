@@ -36,9 +36,9 @@ public class TimeSpellEffect : MonoBehaviour
 
 		var xDiff = pos.x - guiPos.x;
 		var yDiff = pos.y - guiPos.y;
-		// Converts radians to degrees. Subtracting 90 turns the effect's up axis toward the timer,
-		// for example straight up for a target directly above.
-		var angle = Mathf.Atan2(yDiff, xDiff) * 57.29578f;
+		// Subtracting 90 turns the effect's up axis toward the timer, for example straight up for a
+		// target directly above.
+		var angle = Mathf.Atan2(yDiff, xDiff) * Mathf.Rad2Deg;
 		transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle - 90));
 	}
 

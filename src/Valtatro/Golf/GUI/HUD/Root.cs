@@ -245,12 +245,11 @@ namespace Valtatro.Golf.GUI.HUD
 		}
 
 		/// <summary>
-		/// TMinusTweened is in whole seconds. A TimeSpan tick is 100 ns, so the factor is
-		/// 10,000,000 ticks per second. For example, 125 gives "2:05".
+		/// TMinusTweened is in whole seconds. For example, 125 gives "2:05".
 		/// </summary>
 		public void UpdateTMinus()
 		{
-			var tMinusTimeSpan = new TimeSpan((long) TMinusTweened*10000000);
+			var tMinusTimeSpan = new TimeSpan((long) TMinusTweened*TimeSpan.TicksPerSecond);
 			// Only Minutes and Seconds are shown, so values of an hour or more wrap. For example,
 			// 3725 s shows as "2:05".
 			this.TMinusText = string.Format("{0}:{1:00}", tMinusTimeSpan.Minutes, tMinusTimeSpan.Seconds);

@@ -332,7 +332,7 @@ namespace Valtatro.Golf.GUI.LevelComplete
 
 		public void UpdateTMinusText()
 		{
-			var tMinusTimeSpan = new TimeSpan((long) TMinusTweened*10000000);
+			var tMinusTimeSpan = new TimeSpan((long) TMinusTweened*TimeSpan.TicksPerSecond);
 			this.TMinusText = string.Format("{0}:{1:00}", tMinusTimeSpan.Minutes, tMinusTimeSpan.Seconds);
 		}
 
