@@ -208,8 +208,7 @@ namespace Quality
 		/// </summary>
 		private Level DetectQualityOnAndroid()
 		{
-			AndroidDeviceDetector component = this.GetComponent<AndroidDeviceDetector>();
-			AndroidDevice device = component.Detect();
+			AndroidDevice device = GetComponent<AndroidDeviceDetector>().Detect();
 			if (device != null)
 			{
 				return device.Level;

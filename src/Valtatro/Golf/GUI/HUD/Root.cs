@@ -277,8 +277,7 @@ namespace Valtatro.Golf.GUI.HUD
 
 			for(var i = 0; i < padding; i++)
 			{
-				// Appending the int 0 adds the character '0'.
-				formatted += 0;
+				formatted += "0";
 			}
 
 			formatted += "[FFFFFF]";

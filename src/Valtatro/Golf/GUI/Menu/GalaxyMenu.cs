@@ -637,7 +637,7 @@ namespace Valtatro.Golf.GUI.Menu
 			// Unlike the other handlers, this loop has no null guard on Galaxies.
 			for (int i = 0; i < Galaxies.Count; i++)
 			{
-				Valtatro.Golf.GUI.Menu.Galaxy galaxy = Galaxies.GetItem(i);
+				Galaxy galaxy = Galaxies.GetItem(i);
                 galaxy.TransitionActive = this.root.TransitionActive;
 
 				// Particles show only when no root transition is running, and then on every galaxy
